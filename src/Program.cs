@@ -31,14 +31,18 @@ namespace ExProgram4SmallBasic
         public static Primitive RunAndWait(Primitive command)
         {
             Process process = RunCore(command);
-            // A command that fails the pattern returns an empty string instead of an exit code.
+            // A command that fails the pattern or cannot be started returns an empty string instead
+            // of an exit code.
             if (process == null) return "";
 
             // Blocks the calling program until the started process exits; a process that never
             // exits hangs the caller.
             process.WaitForExit();
 
-            return process.ExitCode;
+            using (process)
+            {
+                return process.ExitCode;
+            }
         }
 
         /// <summary>
@@ -59,7 +63,15 @@ namespace ExProgram4SmallBasic
 
             // Process.Start with a file name and an argument string; args keeps its leading space,
             // and the second argument is passed as the argument string as given.
-            return System.Diagnostics.Process.Start(match.Groups["cmd"].Value, match.Groups["args"].Value);
+            try
+            {
+                return System.Diagnostics.Process.Start(match.Groups["cmd"].Value, match.Groups["args"].Value);
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+                // A program file that is missing or cannot be started gives null, as documented.
+                return null;
+            }
         }
         #endregion
         /// <summary>

@@ -46,7 +46,8 @@ namespace Tests
         [InlineData("")]
         [InlineData(" ls")]
         [InlineData("\"ls")]
-        public void RunAndWaitGivesEmptyForTextThatDoesNotFit(string command)
+        [InlineData("no-such-program-here")]
+        public void RunAndWaitGivesEmptyForWhatItCannotStart(string command)
         {
             Assert.Equal("", (string)Program.RunAndWait(command));
         }
