@@ -65,7 +65,7 @@ namespace ExProgram4SmallBasic
             // and the second argument is passed as the argument string as given.
             try
             {
-                return System.Diagnostics.Process.Start(match.Groups["cmd"].Value, match.Groups["args"].Value);
+                return Process.Start(match.Groups["cmd"].Value, match.Groups["args"].Value);
             }
             catch (System.ComponentModel.Win32Exception)
             {
