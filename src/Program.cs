@@ -35,12 +35,12 @@ namespace ExProgram4SmallBasic
             // of an exit code.
             if (process == null) return "";
 
-            // Blocks the calling program until the started process exits; a process that never
-            // exits hangs the caller.
-            process.WaitForExit();
-
             using (process)
             {
+                // Blocks the calling program until the started process exits; a process that never
+                // exits hangs the caller.
+                process.WaitForExit();
+
                 return process.ExitCode;
             }
         }
